@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// This class has no members and adds no behaviour.
+/// </summary>
+public class Meniu : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class defines {
+
+	public static bool removeAds = false;
+	public static bool initOnlyOnce = false;
+}
