@@ -359,6 +359,7 @@ public class CarScript : MonoBehaviour {
 		{
 			dataToSend.myAction = DataType.ActionType.update;
 			dataToSend.modifyAll("update", transform.position, transform.eulerAngles, hasMiddleWheel, frontWheel.transform.localPosition.y, hasMiddleWheel ? middleWheel.transform.localPosition.y : 0, backWheel.transform.localPosition.y, frontWheel.transform.localEulerAngles, hasMiddleWheel ? middleWheel.transform.localEulerAngles : Vector3.zero, backWheel.transform.localEulerAngles);			
+			NextperManager.sendUnreliableData(dataToSend);
 
 			StartCoroutine(sendData ());
 		}

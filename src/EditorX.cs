@@ -44,6 +44,8 @@ float [] SizeObj = new float[23];
 		LastA = Piese_teren[pozitie_curenta].transform.FindChild("Point_A").gameObject;
 		Piese_prefab[0] = -1;
 		pozitie_curenta++;
+		// Teren_LoadEditor builds the map that SaveMap or the menu stored in "Nivel".
+		if (Application.loadedLevelName == "Teren_LoadEditor") ReadMap(PlayerPrefs.GetString("Nivel"));
 
 		}
 		

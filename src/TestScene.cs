@@ -141,6 +141,33 @@ public class TestScene : MonoBehaviour {
 		HUD_car.initialRotation=rotatie.eulerAngles;
 	}
 	
+	/// <summary>
+	/// The checkpoint question: start from the beginning or from one of the saved checkpoints. The
+	/// car spawns at once, so the answer works while a game over has left the time scale at 0.
+	/// </summary>
+	void OnGUI () {
+		if(checkpointquestion && !stop)
+		{
+			GUI.skin=Skin;
+			GUI.DrawTexture(new Rect(screenw*3,screenh,screenw*10,screenh*14),SelectCheckpoint);
+			if(GUI.Button(new Rect(screenw*5,screenh*4+scrollPosition.y,screenw*6,screenh*1.5f),"Start",checkpointStyle))
+			{
+				mmSfx.audio.Play();
+				Start1_1();
+			}
+			for(int i=0;i<checkpoints.Count;i++)
+			{
+				Vector2 pos=(Vector2)checkpoints[i];
+				if(GUI.Button(new Rect(screenw*5,screenh*(6+2*i)+scrollPosition.y,screenw*6,screenh*1.5f),"Checkpoint "+pos.x.ToString("0")+" m",checkpointStyle))
+				{
+					mmSfx.audio.Play();
+					Start2_2(pos);
+				}
+			}
+			GUI.DrawTexture(new Rect(screenw*3,screenh,screenw*10,screenh*2.5f),SelectCheckpointTaiat);
+		}
+	}
+	
 	void Update () {
 		if(Input.touchCount > 0)
         {
