@@ -251,7 +251,7 @@ public static class Builders
 		car.BackLeftWheel = colliders[2];
 		car.BackRightWheel = colliders[3];
 		car.wheelcoliders = colliders;
-		car.EngineTorque = 6000;
+		car.EngineTorque = 10000;
 		car.GearRatio = new float[] { 4.3f, 3f, 2f, 1.4f };
 		car.forcePointFront = Obj("ForcePointFront", root, new Vector3(0, 0.5f, 2));
 		car.forcePointBack = Obj("ForcePointBack", root, new Vector3(0, 0.5f, -2));
@@ -281,7 +281,8 @@ public static class Builders
 	static GameObject CoinPrefab(int value)
 	{
 		GameObject coin = Obj("Coin_" + value);
-		Box(coin, Vector3.zero, new Vector3(1.5f, 1.5f, 2), true);
+		// Narrower than the track between the wheels: the body meets it first.
+		Box(coin, Vector3.zero, new Vector3(1.5f, 1.5f, 0.8f), true);
 		coin.AddComponent<Coins>().valoare = value;
 		GameObject plane = Obj("Plane", coin);
 		plane.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));

@@ -405,11 +405,16 @@ namespace UnityEngine
             StepCoroutines(false);
 
             // 5 OnGUI
-            GUI.enabled = true; GUI.color = Color.white;
             GUI.current = new List<Drawn>();
             GUI.click = GUI.pendingClick;
             GUI.pendingClick = null;
-            Each(Running(), "OnGUI");
+            // Each script's OnGUI starts with the GUI enabled and white, whatever the one before left.
+            foreach (var mb in Running())
+                if (!mb.destroyed && mb.started && mb.enabledRaw && mb.go.activeInHierarchy)
+                {
+                    GUI.enabled = true; GUI.color = Color.white; GUI.skin = null;
+                    Call(mb, "OnGUI");
+                }
             Host.Drawn = GUI.current;
             GUI.current = new List<Drawn>();
             GUI.click = null;

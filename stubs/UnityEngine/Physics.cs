@@ -197,7 +197,7 @@ namespace UnityEngine
                 var wheels = rb.go.GetComponentsInChildren<WheelCollider>();
                 float m = rb.mass > 0 ? rb.mass : 1f;
                 bool any = false;
-                float raise = 0f;
+                float raise = float.NegativeInfinity;
                 foreach (var w in wheels)
                 {
                     if (!w.enabled) { w.grounded = false; continue; }
@@ -207,13 +207,14 @@ namespace UnityEngine
                     if (!w.grounded) continue;
                     w.hit = new WheelHit { point = h.point, normal = h.normal, collider = h.collider, force = m * -gravity.y };
                     any = true;
-                    raise = System.Math.Max(raise, reach - h.distance);
+                    // The body settles with its lowest wheel just inside the reach, where a ray of that length still meets the ground.
+                    raise = System.Math.Max(raise, reach - 0.02f - h.distance);
                 }
                 Vector3 v = rb.velocity;
                 if (any)
                 {
                     if (v.y < 0) v.y = 0;
-                    if (raise > 0) root.position += new Vector3(0, raise, 0);
+                    root.position += new Vector3(0, raise, 0);
                 }
                 else if (rb.useGravity) v += gravity * dt;
                 foreach (var w in wheels)
