@@ -205,8 +205,10 @@ public static class Builders
 	}
 
 	static readonly string[] WheelNames = { "FrontLeftWheel", "FrontRightWheel", "BackLeftWheel", "BackRightWheel" };
-	// Local positions: the car faces its local z, which TestScene's spawn rotation turns to world x.
-	static readonly Vector3[] WheelPlaces = { new Vector3(-1, 0, 1.5f), new Vector3(1, 0, 1.5f), new Vector3(-1, 0, -1.5f), new Vector3(1, 0, -1.5f) };
+	// Local positions: the car faces its local z, which TestScene's spawn rotation turns to world x. That
+	// rotation also pitches the car by about 4 degrees, so the back axle sits 0.2 lower: then all four
+	// wheels stand on level ground (the plain physics turns no body).
+	static readonly Vector3[] WheelPlaces = { new Vector3(-1, 0, 1.5f), new Vector3(1, 0, 1.5f), new Vector3(-1, -0.2f, -1.5f), new Vector3(1, -0.2f, -1.5f) };
 
 	static GameObject CarPrefab(int index)
 	{

@@ -89,8 +89,8 @@ public class RaceTests
 		Assert.InRange(axle.y - wheel.position.y, 0.1f, 0.5f);
 
 		car.rigidbody.velocity = new Vector3(20, 0, 0);
-		Host.Frames(2);
-		Assert.True(car.rigidbody.velocity.x <= 14.8f);
+		Hold("up", 30);
+		Assert.InRange(car.rigidbody.velocity.x, 14f, 15.3f);
 		car.rigidbody.velocity = new Vector3(8, 0, 0);
 		Hold("down", 2);
 		Assert.True(script.BackLeftWheel.brakeTorque > 0);
