@@ -45,7 +45,7 @@ float [] SizeObj = new float[23];
 		Piese_prefab[0] = -1;
 		pozitie_curenta++;
 		// Teren_LoadEditor builds the map that SaveMap or the menu stored in "Nivel".
-		if (Application.loadedLevelName == "Teren_LoadEditor") ReadMap(PlayerPrefs.GetString("Nivel"));
+		if (Application.loadedLevelName == "Teren_LoadEditor" && PlayerPrefs.HasKey("Nivel")) ReadMap(PlayerPrefs.GetString("Nivel"));
 
 		}
 		

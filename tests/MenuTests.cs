@@ -209,6 +209,14 @@ public class MenuTests
 		Host.Frames(2);
 		Assert.Equal(420, PlayGameServices.BestScores["LEADERBOARD_ID"]);
 		Assert.True(Play.Logged("leaderboard LEADERBOARD_ID: 420"));
+
+		// The end of a game submits the coins it earned to the world's leaderboard.
+		Host.LoadScene("Mountain");
+		Host.Frames(3);
+		Meniu_all.coins += 75;
+		HUD_car.end_game = true;
+		Host.Frames(2);
+		Assert.Equal(75, PlayGameServices.BestScores["LEADERBOARD_ID_MOUNTAIN"]);
 	}
 
 	[Fact]
