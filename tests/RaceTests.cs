@@ -240,6 +240,7 @@ public class RaceTests
 	public void Job16_PauseStopsTimeAndItsButtonsResumeRestartOrLeave()
 	{
 		Race();
+		Host.Log.Clear();
 		Play.Press("Grafica/Hud/Icons/pause_icon");
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Play.Shows("Grafica/Hud/pause/pause_simplu"));
@@ -270,6 +271,7 @@ public class RaceTests
 	public void Job17_AHeadHitCrashesAndTheGameOverScreenFollows()
 	{
 		Race();
+		Host.Log.Clear();
 		Crash();
 		Assert.True(Play.Logged("sound: Sounds/Crash"));
 		Assert.False(HUD_car.end_game);
@@ -307,7 +309,11 @@ public class RaceTests
 		Assert.True(Play.Shows("Grafica/Ingame/Checkpoint_meniu/Confirm"));
 		Play.Press("Grafica/Ingame/Checkpoint_meniu/Ok");
 		Assert.Null(Play.Car());
-		Assert.Contains(Host.Drawn, d => d.Text.StartsWith("Checkpoint "));
+		// The game over left the time scale at 0: the answer still spawns the car at once.
+		Assert.Equal(0, Time.timeScale);
+		Play.Click(Host.Drawn.Single(d => d.Text.StartsWith("Checkpoint ")).Rect);
+		Assert.NotNull(Play.Car());
+		Assert.Equal(PlayerPrefs.GetFloat("checkpointx"), HUD_car.initialPosition.x);
 	}
 
 	[Fact]
