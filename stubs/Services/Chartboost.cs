@@ -15,13 +15,17 @@ public static class ChartboostAndroid
 {
 	public static string AppId;
 	public static int CachedInterstitials;
+	public static bool MoreAppsCached;
 
 	public static void init(string appId, string appSignature, bool shouldRequestInterstitialsInFirstSession)
 	{
 		AppId = appId;
 	}
 
-	public static void cacheMoreApps() { }
+	public static void cacheMoreApps()
+	{
+		MoreAppsCached = true;
+	}
 
 	public static void cacheInterstitial(CBLocation location)
 	{
