@@ -267,6 +267,13 @@ public class RaceTests
 		Host.Frames(3);
 	}
 
+	/// <summary>A crash, then the 4 s until the game-over screen.</summary>
+	static void GameOver()
+	{
+		Crash();
+		Host.Frames(250);
+	}
+
 	[Fact]
 	public void Job17_AHeadHitCrashesAndTheGameOverScreenFollows()
 	{
@@ -284,8 +291,7 @@ public class RaceTests
 		Assert.False(HUD_car.end_game);
 
 		car = Play.Car();
-		Crash();
-		Host.Frames(250);
+		GameOver();
 		Play.Press("Grafica/Hud/game_over/make_your_car_better");
 		Assert.Equal("Meniu", Application.loadedLevelName);
 		Assert.Equal(1, Meniu_all.meniulevel);
@@ -296,8 +302,7 @@ public class RaceTests
 	{
 		Race();
 		Host.Frames(30);
-		Crash();
-		Host.Frames(250);
+		GameOver();
 		Play.Press("Grafica/Hud/game_over/create_checkpoint");
 		Host.Frames(2);
 		Assert.True(Play.Logged("FAILED TO PURCHASE"));
@@ -321,8 +326,7 @@ public class RaceTests
 	{
 		Race();
 		Staticinfo.nrKills = 2;
-		Crash();
-		Host.Frames(250);
+		GameOver();
 		Assert.True(Play.Shows("Grafica/Hud/game_over/having fun"));
 		Play.Press("Grafica/Hud/game_over/rate");
 		Assert.Equal(1, PlayerPrefs.GetInt("rated"));
@@ -332,8 +336,7 @@ public class RaceTests
 		PlayerPrefs.SetInt("rated", 0);
 		Play.Press("Grafica/Hud/game_over/yes_normal");
 		car = Play.Car();
-		Crash();
-		Host.Frames(250);
+		GameOver();
 		Play.Press("Grafica/Hud/game_over/no_rate");
 		Assert.Equal(0, Staticinfo.nrKills);
 	}

@@ -38,7 +38,7 @@ namespace UnityEngine
             World.building = false;
             World.prefabDepth = 0;
             World.scenes.Clear();
-            World.time = 0; World.realtime = 0; World.fixedAccumulator = 0; World.frameCount = 0;
+            World.time = 0; World.fixedAccumulator = 0; World.frameCount = 0;
             Time.timeScale = 1f; Time.deltaTime = 0f; Time.fixedDeltaTime = 0.02f;
             Application.loadedLevelName = ""; Application.loadedLevel = -1; Application.targetFrameRate = -1;
             Resources.registry.Clear(); Resources.cache.Clear();
@@ -88,7 +88,7 @@ namespace UnityEngine
         internal static bool building;
         internal static int prefabDepth;
         internal static int counter;
-        internal static double time, realtime, fixedAccumulator;
+        internal static double time, fixedAccumulator;
         internal static int frameCount;
         static bool dirty;
 
@@ -374,7 +374,6 @@ namespace UnityEngine
             double dt = 1.0 / 60.0 * Time.timeScale, step = System.Math.Round((double)Time.fixedDeltaTime, 6);
             Time.deltaTime = (float)dt;
             time += dt;
-            realtime += 1.0 / 60.0;
 
             // 1 Start
             foreach (var mb in Running())

@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount => World.frameCount;
-        public static float realtimeSinceStartup => (float)World.realtime;
     }
 
     public static class Application
@@ -35,7 +34,6 @@ namespace UnityEngine
         public int fingerId;
         public Vector2 position, deltaPosition;
         public float deltaTime;
-        public int tapCount;
         public TouchPhase phase;
     }
 
@@ -96,8 +94,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => store[key] = value;
         public static void SetFloat(string key, float value) => store[key] = value;
         public static bool HasKey(string key) => store.ContainsKey(key);
-        public static void DeleteKey(string key) => store.Remove(key);
-        public static void DeleteAll() => store.Clear();
         public static void Save() { }
         // For the host: every stored key and value, sorted by key.
         public static IEnumerable<KeyValuePair<string, object>> All()
