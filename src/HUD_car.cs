@@ -800,6 +800,10 @@ private void GetAdsStatus()
         {
             mmSfx.audio.PlayOneShot(tap);
             Debug.Log("restart");
+            if (Application.loadedLevelName == "Touch_Editor")
+            {
+                Staticinfo.editortouchreload = true;
+            }
             if (PlayerPrefs.GetString("gameMode") != "multi")
             {
                 Application.LoadLevel(Application.loadedLevel);
@@ -1122,7 +1126,7 @@ private void GetAdsStatus()
             LevelUp = "  Level " + nou + "\nCompleted!";
             ShowLevelUp = true;
             StartCoroutine(ShowNextLevel());
-            Meniu_all.coins += getcoins(nou);
+            Meniu_all.coins += getcoins(nou - 1);
             oldlevel = nou;
         }
     }

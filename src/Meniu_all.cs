@@ -994,7 +994,7 @@ public class Meniu_all : MonoBehaviour
 		description = addEndLines(description);
 		GUI.Label(new Rect(4*screenw,1.3f*screenh,8*screenw,4*screenh),message,labelStyle);
 		Texture2D ShowUp;
-		if (coins > price)
+		if (coins >= price)
 		{
 			if (type == "upgrade")
 			{

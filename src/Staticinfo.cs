@@ -195,8 +195,8 @@ public class Staticinfo
     }
 	
 	public static bool checkpointexists(string world, float positionX, float positionY){
-		foreach( string w in checkpoints.Keys){
-		foreach(Vector2 poz in (ArrayList)(checkpoints[w])){
+		if(checkpoints.Contains(world)){
+		foreach(Vector2 poz in (ArrayList)(checkpoints[world])){
 	        	// Positions match when their x truncates to the same integer, e.g. 10.2 and 10.9.
 	        	if((int)poz.x==(int)positionX)
 	        	{

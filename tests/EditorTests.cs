@@ -119,6 +119,11 @@ public class EditorTests
 		Assert.Equal(track, Track());
 		Assert.Equal(1, Play.Count("Finish(Clone)"));
 		Assert.NotNull(Play.Car());
+
+		Play.Press("Grafica/Hud/Icons/pause_icon");
+		Play.Press("Grafica/Hud/pause/restart");
+		Host.Frame();
+		Assert.Equal(track, Track());
 	}
 
 	[Fact]

@@ -106,7 +106,7 @@ public class MenuTests
 	public void Job4_AnUpgradeCostsItsLevelsPriceAndStopsAtFull()
 	{
 		Play.Start();
-		Meniu_all.coins = 1000;
+		Meniu_all.coins = 250;
 		Play.Press(Play.MainPlay);
 		Play.Press(Play.Next);
 		Play.Press(Play.Next);
@@ -116,8 +116,8 @@ public class MenuTests
 		Play.Press("Grafica/Meniu/Unlock/upgrade_now");
 		Upgrade engine = (Upgrade)CarAt(0).upgrades[0];
 		Assert.Equal(2, engine.level);
-		Assert.Equal(750, Meniu_all.coins);
-		Assert.StartsWith("750@False@False@0$False$0&2%", PlayerPrefs.GetString("preferences"));
+		Assert.Equal(0, Meniu_all.coins);
+		Assert.StartsWith("0@False@False@0$False$0&2%", PlayerPrefs.GetString("preferences"));
 
 		engine.level = 15;
 		Host.Frame();
@@ -182,7 +182,7 @@ public class MenuTests
 		Host.SetKey("right", false);
 		Host.Frames(2);
 		Play.Press(Play.Next);
-		Play.Press("Grafica/Meniu/Unlock/get_coins_but");
+		Play.Press("Grafica/Meniu/Unlock/get_it");
 		Assert.All(Enumerable.Range(0, 10), i => Assert.False(CarAt(i).locked));
 		Assert.Contains("9$False$", PlayerPrefs.GetString("preferences"));
 	}

@@ -220,10 +220,14 @@ public class RaceTests
 
 		MoveCar(start + 1000, 3);
 		Host.Frames(3);
-		Assert.Equal(300, Meniu_all.coins);
+		Assert.Equal(250, Meniu_all.coins);
 		Assert.NotNull(Label("1000 m/1100m"));
+		MoveCar(start + 1700, 3);
+		Host.Frames(3);
+		Assert.Equal(500, Meniu_all.coins);
+		Assert.False(Play.Logged("Shouldn't get in here"));
 		Play.Press("Grafica/Hud/Icons/pause_icon");
-		Assert.Equal(1000, PlayerPrefs.GetInt("MountainmaxPoliceCAR"));
+		Assert.Equal(1700, PlayerPrefs.GetInt("MountainmaxPoliceCAR"));
 
 		// Past the saved best's level no bonus is paid again; the plain level label shows.
 		Play.Press("Grafica/Hud/pause/restart");
@@ -231,9 +235,9 @@ public class RaceTests
 		car = Play.Car();
 		MoveCar(car.GetComponent<HUD_car>().Pozitie_start + 160, 3);
 		Host.Frames(3);
-		Assert.Equal(300, Meniu_all.coins);
+		Assert.Equal(500, Meniu_all.coins);
 		Assert.NotNull(Label("Level 2"));
-		Assert.NotNull(Label("160 m/1100m (Best: 1000)"));
+		Assert.NotNull(Label("160 m/1900m (Best: 1700)"));
 	}
 
 	[Fact]
@@ -392,14 +396,15 @@ public class RaceTests
 		Staticinfo.setCheckpoint("Mountain", 200.5f, 4);
 		Staticinfo.setCheckpoint("Mountain", 100.9f, 9);
 		Staticinfo.setCheckpoint("City", 50, 1);
+		Staticinfo.setCheckpoint("City", 100.4f, 1);
 		string saved = PlayerPrefs.GetString("prefs");
 		Assert.Contains("Mountain@100_3#200.5_4", saved);
-		Assert.Contains("City@50_2", saved);
+		Assert.Contains("City@50_2#100.4_1", saved);
 		Assert.Equal(1, saved.Count(c => c == '$'));
 		Host.LoadScene("Meniu");
 		Host.Frames(1);
 		Assert.Equal(new Vector2(200.5f, 4), (Vector2)Staticinfo.getCheckpoints("Mountain")[1]);
-		Assert.Single(Staticinfo.getCheckpoints("City"));
+		Assert.Equal(2, Staticinfo.getCheckpoints("City").Count);
 		Assert.Null(Staticinfo.getCheckpoints("Snow"));
 	}
 
