@@ -280,11 +280,15 @@ public static class Builders
 		return root;
 	}
 
+	// The touch editor places its coin, fuel and finish at z + 16 while its car drives at z 2; the worlds place
+	// fuel at z 0. Their triggers are deep enough in z to meet the car on either line.
+	const float PickupDepth = 32f;
+
 	static GameObject CoinPrefab(int value)
 	{
 		GameObject coin = Obj("Coin_" + value);
 		// Narrower than the track between the wheels: the body meets it first.
-		Box(coin, Vector3.zero, new Vector3(1.5f, 1.5f, 0.8f), true);
+		Box(coin, Vector3.zero, new Vector3(1.5f, 1.5f, value == -1 ? PickupDepth : 0.8f), true);
 		coin.AddComponent<Coins>().valoare = value;
 		GameObject plane = Obj("Plane", coin);
 		plane.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
@@ -294,7 +298,7 @@ public static class Builders
 	static GameObject TriggerPrefab<T>(string name) where T : Component
 	{
 		GameObject go = Obj(name);
-		Box(go, Vector3.zero, new Vector3(2, 2, 4), true);
+		Box(go, Vector3.zero, new Vector3(2, 2, PickupDepth), true);
 		go.AddComponent<T>();
 		return go;
 	}

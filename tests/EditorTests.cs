@@ -140,4 +140,22 @@ public class EditorTests
 		Assert.NotEmpty(pickups);
 		Assert.All(pickups, p => Assert.Contains(p, Enumerable.Range(0, 20).Select(Spot)));
 	}
+
+	[Fact]
+	public void TheCarTakesTheDrawnTracksPickupsAndReachesItsFinish()
+	{
+		Play.Start("Touch_Editor");
+		Random.seed = 7;
+		Tap(200, 320);
+		for (int i = 0; i < 40; i++)
+			Tap(900, 320);
+		Play.Press("Grafica/Meniu/Editor/build_and_test");
+		Host.Log.Clear();
+		Host.SetKey("up", true);
+		Host.Frames(1500);
+		Host.SetKey("up", false);
+		Assert.True(Play.Logged("sound: Sounds/Hit Fuel"));
+		Assert.True(DataStatic.end_game);
+		Assert.False(((Level)((Scene)Staticinfo.scenes[0]).levels[1]).locked);
+	}
 }
