@@ -287,7 +287,7 @@ public static class Builders
 	static GameObject CoinPrefab(int value)
 	{
 		GameObject coin = Obj("Coin_" + value);
-		// Narrower than the track between the wheels: the body meets it first.
+		// World coins are narrower than the track between the wheels: the body meets them first.
 		Box(coin, Vector3.zero, new Vector3(1.5f, 1.5f, value == -1 ? PickupDepth : 0.8f), true);
 		coin.AddComponent<Coins>().valoare = value;
 		GameObject plane = Obj("Plane", coin);
