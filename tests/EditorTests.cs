@@ -151,9 +151,7 @@ public class EditorTests
 			Tap(900, 320);
 		Play.Press("Grafica/Meniu/Editor/build_and_test");
 		Host.Log.Clear();
-		Host.SetKey("up", true);
-		Host.Frames(1500);
-		Host.SetKey("up", false);
+		Play.Hold("up", 1500);
 		Assert.True(Play.Logged("sound: Sounds/Hit Fuel"));
 		Assert.True(DataStatic.end_game);
 		Assert.False(((Level)((Scene)Staticinfo.scenes[0]).levels[1]).locked);

@@ -9,9 +9,7 @@ public class MenuTests
 
 	static void Arrow(string key, int frames)
 	{
-		Host.SetKey(key, true);
-		Host.Frames(frames);
-		Host.SetKey(key, false);
+		Play.Hold(key, frames);
 		Host.Frames(2);
 	}
 
@@ -177,10 +175,7 @@ public class MenuTests
 
 		GoogleIAB.MarkPaid("hill_racing_free_all_cars");
 		Play.Press(Play.MainPlay);
-		Host.SetKey("right", true);
-		Host.Frames(10);
-		Host.SetKey("right", false);
-		Host.Frames(2);
+		Arrow("right", 10);
 		Play.Press(Play.Next);
 		Play.Press("Grafica/Meniu/Unlock/get_it");
 		Assert.All(Enumerable.Range(0, 10), i => Assert.False(CarAt(i).locked));

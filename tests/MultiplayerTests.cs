@@ -98,9 +98,7 @@ public class MultiplayerTests
 		((Scene)Staticinfo.scenes[1]).locked = false;
 		Play.Press(Play.MainPlay);
 		Play.Press(Play.Next);
-		Host.SetKey("right", true);
-		Host.Frame();
-		Host.SetKey("right", false);
+		Play.Hold("right", 1);
 		Play.Press(Play.Next);
 		Play.Press(Play.Next);
 		Play.Press("Grafica/MultiplayerButtons/multiplayer");

@@ -70,6 +70,14 @@ static class Play
 		Host.Frames(2);
 	}
 
+	/// <summary>Holds a key down for that many frames, then lets it go.</summary>
+	public static void Hold(string key, int frames)
+	{
+		Host.SetKey(key, true);
+		Host.Frames(frames);
+		Host.SetKey(key, false);
+	}
+
 	public static bool Shows(string textOrTexture)
 	{
 		return Host.Drawn.Any(d => d.Texture == textOrTexture || d.Text == textOrTexture);

@@ -21,13 +21,6 @@ public class RaceTests
 		car.rigidbody.velocity = Vector3.zero;
 	}
 
-	static void Hold(string key, int frames)
-	{
-		Host.SetKey(key, true);
-		Host.Frames(frames);
-		Host.SetKey(key, false);
-	}
-
 	static Drawn Label(string start)
 	{
 		return Host.Drawn.FirstOrDefault(d => d.Kind == "Label" && d.Text.StartsWith(start));
@@ -75,10 +68,10 @@ public class RaceTests
 		float x0 = car.transform.position.x;
 		Transform cam = car.transform.FindChild("Camera");
 		float offset = cam.position.x - x0;
-		Hold("up", 10);
+		Play.Hold("up", 10);
 		Assert.InRange(script.virtualaxis, 0.3f, 0.7f);
 		Assert.True(script.BackLeftWheel.motorTorque > 0 && script.FrontLeftWheel.motorTorque > 0);
-		Hold("up", 120);
+		Play.Hold("up", 120);
 		Assert.True(script.virtualaxis > 0.94f);
 		Assert.True(car.transform.position.x > x0 + 5);
 		Assert.True(HUD_car.audios.GetEnginePitch() > 1.5f);
@@ -89,10 +82,10 @@ public class RaceTests
 		Assert.InRange(axle.y - wheel.position.y, 0.1f, 0.5f);
 
 		car.rigidbody.velocity = new Vector3(20, 0, 0);
-		Hold("up", 30);
+		Play.Hold("up", 30);
 		Assert.InRange(car.rigidbody.velocity.x, 14f, 15.3f);
 		car.rigidbody.velocity = new Vector3(8, 0, 0);
-		Hold("down", 2);
+		Play.Hold("down", 2);
 		Assert.True(script.BackLeftWheel.brakeTorque > 0);
 		Assert.Equal(0, script.BackLeftWheel.motorTorque);
 		Assert.True(Play.Logged("sound: Sounds/Brake"));
@@ -126,7 +119,7 @@ public class RaceTests
 		Assert.True(DataStatic.isonair);
 		float falling = car.rigidbody.velocity.y;
 		MoveCar(40, 30);
-		Hold("up", 30);
+		Play.Hold("up", 30);
 		Assert.True(car.rigidbody.velocity.y > falling + 1);
 		Host.Log.Clear();
 		Host.Frames(240);
@@ -145,7 +138,7 @@ public class RaceTests
 		Host.Frames(40);
 		script = Play.Car().GetComponent<CarScript>();
 		Assert.Equal(2 - 15f / 7, script.BackLeftWheel.forwardFriction.extremumSlip, 3);
-		Hold("up", 60);
+		Play.Hold("up", 60);
 		float expected = script.EngineTorque / (script.GearRatio[script.CurrentGear] * 2) * script.virtualaxis;
 		Assert.Equal(expected, script.BackLeftWheel.motorTorque, 0);
 
