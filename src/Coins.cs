@@ -56,7 +56,7 @@ public class Coins : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider collision) {
 		
-        if (collision.collider.gameObject.transform.parent.name.Contains("CAR")) {
+        if (collision.collider.gameObject.transform.parent != null && collision.collider.gameObject.transform.parent.name.Contains("CAR")) {
 			HUD_car.audios.PlayHitCoin();
             // With value -1 the sound plays, but nothing is credited and the coin stays.
             if (valoare != -1) {

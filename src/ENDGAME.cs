@@ -21,9 +21,8 @@ public class EndGame : MonoBehaviour {
 
         void OnTriggerEnter(Collider other)
         {
-            // Requires the other collider to have a parent transform; only objects whose parent
-            // name contains "CAR" count as finishing.
-            if(other.collider.gameObject.transform.parent.name.Contains("CAR"))
+            // Only objects whose parent name contains "CAR" count as finishing.
+            if(other.collider.gameObject.transform.parent != null && other.collider.gameObject.transform.parent.name.Contains("CAR"))
             {   
                 if(PlayerPrefs.GetString("gameMode")=="single")
                 {
@@ -36,7 +35,6 @@ public class EndGame : MonoBehaviour {
             {
                 NextperManager.playerDied( 0);
 
-            }
             }
             //next level
             if(Meniu_all.sceneSelected <= 6)
@@ -58,7 +56,7 @@ public class EndGame : MonoBehaviour {
             {
                 print ("No more scenes!!");
             }
-          
+            }
         }
         
     

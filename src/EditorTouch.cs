@@ -100,7 +100,7 @@ public class EditorTouch : MonoBehaviour {
 					// The first two taps are accepted at any x. After that a tap counts only if it
 					// lies right of the last point, so later spans run left to right.
 					if (poz > 1){
-						if (Pozitie[poz-1].x < hit.point.x){
+						if (poz < Pozitie.Length && Pozitie[poz-1].x < hit.point.x){
 							Pozitie[poz] = hit.point ;
 							poz++;
 							Point_gameObject = (GameObject)Instantiate(Point_X);
@@ -150,7 +150,7 @@ public class EditorTouch : MonoBehaviour {
 						pozitie = Point_gameObject.name.Substring(6);
 						//Check daca totul e ok
 						if (int.Parse(pozitie) < poz-2){
-						if (Point_gameObject.transform.position.x < Pozitie[int.Parse(pozitie)+1].x-0.5f){
+						if (hit.point.x < Pozitie[int.Parse(pozitie)+1].x-0.5f){
 							// The stored z is kept, so dragging changes only x and y.
 							Point_gameObject.transform.position = new Vector3(hit.point.x,hit.point.y,Pozitie[int.Parse(pozitie)].z);
 							Pozitie[int.Parse(pozitie)] = new Vector3(hit.point.x,hit.point.y,Pozitie[int.Parse(pozitie)].z); 
@@ -168,7 +168,7 @@ public class EditorTouch : MonoBehaviour {
 						}
 				} else
 					{
-						if (Cam.transform.position.x < Pozitie[poz-1].x){
+						if (poz > 0 && Cam.transform.position.x < Pozitie[poz-1].x){
 						Cam.transform.position+= new Vector3(speed,0f,0f);
 						Cub.transform.position+= new Vector3(speed,0f,0f);}
 					}
@@ -203,7 +203,7 @@ public class EditorTouch : MonoBehaviour {
 		}
 
 		//To test the mesh
-		if (GUI.Button(new Rect(0,Screen.height - 3*screenh,2*screemw,2*screenh),build_and_test,string.Empty)) {
+		if (!done && GUI.Button(new Rect(0,Screen.height - 3*screenh,2*screemw,2*screenh),build_and_test,string.Empty) && poz > 0) {
 			TestMesh();
 			done = !done;
 			Cub.active = false;
@@ -372,8 +372,8 @@ for (int x = 0; x < mesh.triangles.Length; x++){
 
 		theObj.GetComponent<MeshRenderer>().renderer.material = Ground;
 		print(Pozitie[0] + " " + Pozitie[poz-1]);
-		Instantiate(Start_End,Pozitie[0]-  new Vector3(0f,0f,0f),new Quaternion(0,0,0,0));
-		Instantiate(Start_End,Pozitie[poz-1],new Quaternion(0,0,0,0));
+		Instantiate(Start_End,Pozitie[0]-  new Vector3(0f,0f,0f),Quaternion.identity);
+		Instantiate(Start_End,Pozitie[poz-1],Quaternion.identity);
 }
 	
 	void killPoints(){

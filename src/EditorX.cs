@@ -111,6 +111,9 @@ float [] SizeObj = new float[23];
 	 string[] Maps=new string[20] ;
 	void Piesa(int piesa){
 		print("i:" + piesa);
+		// At most piese - 3 pieces: ReadMap places the saved start, the pieces and the end after its
+		// own start piece, all in piese + 1 slots.
+		if (pozitie_curenta >= piese - 2) return;
 		// Each piece is placed at the previous piece's Point_A, then its own Point_A becomes the
 		// anchor, so every prefab needs that child.
 		Piese_teren[pozitie_curenta]  = (GameObject) Instantiate(Piese_teren_prefab[piesa]);

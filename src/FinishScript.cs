@@ -25,7 +25,7 @@ float posi;
 void OnTriggerEnter(Collider other) 
     {
 // Either a parent named with "CAR" or the Car tag counts as finishing.
-if (	other.transform.parent.name.Contains("CAR") ||  other.tag=="Car"){
+if (	(other.transform.parent != null && other.transform.parent.name.Contains("CAR")) ||  other.tag=="Car"){
 // In multi mode player 0 is reported before completing.
 if (PlayerPrefs.GetString("gameMode") =="multi"){
 			NextperManager.playerDied(0);

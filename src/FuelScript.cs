@@ -5,7 +5,7 @@ public Quaternion rotation;
 
 
 	void OnTriggerEnter(Collider collision){
-	if ( collision.collider.gameObject.transform.parent.name.Contains("CAR"))
+	if ( collision.collider.gameObject.transform.parent != null && collision.collider.gameObject.transform.parent.name.Contains("CAR"))
 	{
 		//AUDIO
 		HUD_car.audios.PlayHitFuel();

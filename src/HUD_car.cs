@@ -171,7 +171,7 @@ public class HUD_car : MonoBehaviour
         ambience = mmSfx.AddComponent("AudioSource") as AudioSource;
         ambience.mute = Meniu_all.music;
         ambience.clip = (AudioClip)Resources.Load("Sounds/Ambience - " + Application.loadedLevelName);
-        ambience.audio.loop = true;
+        ambience.loop = true;
         ambience.Play();
 
         GameObject InGameSound = new GameObject();
@@ -537,7 +537,7 @@ private void GetAdsStatus()
             CarScript.coinsPerLevel = 700;
         else if (lvlcurent > 6 && lvlcurent <= 8)
             CarScript.coinsPerLevel = 800;
-        else if (lvlcurent > 8 && lvlcurent <= 10)
+        else if (lvlcurent > 8)
             CarScript.coinsPerLevel = 900;
         audios.PlayLevelComplete();
         CarScript.coinsPerLevel += (int)Meniu_all.sceneSelected * 50;

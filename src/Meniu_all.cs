@@ -1318,6 +1318,7 @@ public class Meniu_all : MonoBehaviour
 			{
 				PlayerPrefs.SetInt("liked",1);
 				coins += 100;
+				writePrefs();
 			}
 			Application.OpenURL("https://fanpage.example/game");
 		}
@@ -1576,7 +1577,7 @@ public class Meniu_all : MonoBehaviour
 			else
 			{
 				PosVeh = 7;
-				carSelected = 7;
+				sceneSelected = 7;
 			}
 			if (scene.locked)
 			{
@@ -1933,7 +1934,7 @@ public class Meniu_all : MonoBehaviour
 				unlockAllScenesBuy = true;
 			}
 			
-			Scene AllScenesElement = new Scene(7, unlockAllScenesBuy, new ArrayList());
+			Scene AllScenesElement = new Scene(-2, unlockAllScenesBuy, new ArrayList());
 			Meniu_all.scenes.Add(AllScenesElement);
 			#endregion
 			

@@ -261,7 +261,7 @@ public class NextperManager : MonoBehaviour
 		HUD_car.pause_game = false;
 		DataStatic.end_game = false;
 		HUD_car.end_game = false;
-		Nextpeer.ReportControlledTournamentOverWithScore(69);
+		Nextpeer.ReportControlledTournamentOverWithScore((uint)score);
 	}
 	//Select the tournament that we want to play
 	public static void selectTournament(int sceneID)

@@ -279,7 +279,7 @@ public class Staticinfo
 	public static Vector2 getCheckpoint(string world)
     {
 		if(checkpoints.Contains(world)){
-	        return ((Vector2)(checkpoints[world]));
+	        return ((Vector2)((ArrayList)(checkpoints[world]))[0]);
 	    }
         else
         {

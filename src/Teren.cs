@@ -76,6 +76,7 @@ public class Teren : MonoBehaviour {
 			if(Network.isClient && randomgen!=string.Empty)
 			{
 				Debug.Log("ReadMap!+ "+ randomgen);
+				havemap=true;
 				ReadMap(randomgen);
 			}
 		
@@ -194,7 +195,7 @@ public class Teren : MonoBehaviour {
 		Piese_teren[2].transform.position=new Vector3(LastA.transform.position.x,LastA.transform.position.y,LastA.transform.position.z);	
 		LastA = Piese_teren[2].transform.FindChild("Point_A").gameObject;
 		int randompiece;
-		for(int i=2;i<piese;i++)
+		for(int i=3;i<piese;i++)
 		{
 			randompiece= Rand_piece();
 			Piese_teren[i]=Instantiate(Piese_teren_prefab[randompiece])as GameObject;

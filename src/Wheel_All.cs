@@ -73,7 +73,7 @@ void Update()
 			 HUD_car.audios.PlayDropped();
 			 playedFirst=true;
 			}
-			if(!onAirBL && !onAirFL && !onAirFR && !onAirBR && playDropped && CarScript.carVelocity>7) 
+			if(!DataStatic.onAirBL && !DataStatic.onAirFL && !DataStatic.onAirFR && !DataStatic.onAirBR && playDropped && CarScript.carVelocity>7) 
 			{
 				
 				HUD_car.audios.PlayDropped();

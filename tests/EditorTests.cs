@@ -72,12 +72,31 @@ public class EditorTests
 		Play.Press("Grafica/Meniu/Editor/save_and_play");
 		Assert.Equal("Map 5", Host.Drawn.Where(d => d.Kind == "Button").ElementAt(5).Text);
 		Assert.Equal(19, Host.Drawn.Count(d => d.Text == "Empty"));
+
+		// Pieces stop where the saved map still fits when it is loaded.
+		Play.Start("Editor");
+		for (int i = 0; i < 52; i++)
+			PressText("3");
+		Assert.Equal(47, Play.Count("Piesa_3(Clone)"));
+		Play.Press("Grafica/Meniu/Editor/save_and_play");
+		PressText("Empty");
+		Assert.Equal(47, Play.Count("Piesa_3(Clone)"));
+		Assert.Equal(1, Play.Count("Piesa_END(Clone)"));
+		Assert.False(Play.Logged("exception"));
 	}
 
 	[Fact]
 	public void Job22_TapsMakeATrackThatBuildsWithTheCarAndTryAgainRebuildsIt()
 	{
 		Play.Start("Touch_Editor");
+		// With no points yet, edit points and build and test do nothing.
+		Play.Press("Grafica/Meniu/Editor/edit_points");
+		Tap(800, 320);
+		Play.Press("Grafica/Meniu/Editor/edit_points");
+		Play.Press("Grafica/Meniu/Editor/build_and_test");
+		Assert.Null(Play.Car());
+		Assert.False(Play.Logged("exception"));
+
 		Tap(200, 320);
 		Tap(700, 384);
 		Tap(160, 320);
@@ -97,6 +116,10 @@ public class EditorTests
 		Program.Touching(200, 320, 4, new Vector2(10, 16));
 		Host.Frame();
 		Assert.Equal(new Vector3(-3.90625f, 0.75f, 0), One("Point_0").transform.position);
+		// A drag that would pass the next point leaves the point where it was.
+		Program.Touching(230, 368, 2, new Vector2(700, 0));
+		Host.Frame();
+		Assert.Equal(new Vector3(-3.90625f, 0.75f, 0), One("Point_0").transform.position);
 		Play.Press("Grafica/Meniu/Editor/edit_points");
 		Assert.Equal(new Vector3(15, 0, -10), GameObject.Find("Cam").transform.position);
 
@@ -111,6 +134,7 @@ public class EditorTests
 		Assert.Equal(0, Play.Count("Coin_-1(Clone)") + Play.Count("Fuel(Clone)"));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Point"));
 		Assert.NotNull(Play.Car());
+		Assert.Empty(Play.Buttons("Grafica/Meniu/Editor/build_and_test"));
 
 		Host.Frames(3100); // the tank runs dry: game over
 		Play.Press("Grafica/Hud/game_over/yes_normal");
@@ -139,6 +163,16 @@ public class EditorTests
 		Vector3[] pickups = Host.SceneObjects().Where(o => o.name == "Coin_-1(Clone)" || o.name == "Fuel(Clone)").Select(o => o.transform.position).ToArray();
 		Assert.NotEmpty(pickups);
 		Assert.All(pickups, p => Assert.Contains(p, Enumerable.Range(0, 20).Select(Spot)));
+	}
+
+	[Fact]
+	public void AHeldTouchStopsAddingPointsAtTheThousandth()
+	{
+		Play.Start("Touch_Editor");
+		Program.Touching(900, 320, 1005, Vector2.zero);
+		Assert.Equal(1, Play.Count("Point_999"));
+		Assert.Equal(0, Play.Count("Point_1000"));
+		Assert.False(Play.Logged("exception"));
 	}
 
 	[Fact]

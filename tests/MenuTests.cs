@@ -141,6 +141,13 @@ public class MenuTests
 		Play.Click(new Rect(480, 112, 270, 100));
 		Play.Press("Grafica/Meniu/Select/Back");
 		Assert.True(Play.Logged("sound: Sounds/Button Tap"));
+
+		// Unlock and play all opens the world selection on the "Get them all!" entry; the car stays.
+		Play.Press("Grafica/Meniu/Main/Settings");
+		Play.Press("Grafica/Hud/pause/unlock_and_play_all");
+		Assert.Equal(2, Meniu_all.meniulevel);
+		Assert.Equal(7, Meniu_all.sceneSelected);
+		Assert.Equal(0, Meniu_all.carSelected);
 	}
 
 	[Fact]

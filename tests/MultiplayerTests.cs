@@ -63,7 +63,7 @@ public class MultiplayerTests
 			Host.Frame();
 		Assert.Equal("Meniu", Application.loadedLevelName);
 		Assert.True(HUD_car.complete);
-		Assert.Equal(69u, Nextpeer.LastScore);
+		Assert.Equal(0u, Nextpeer.LastScore);
 		Assert.False(Nextpeer.IsCurrentlyInTournament());
 	}
 

@@ -21,6 +21,19 @@ public class RaceTests
 		car.rigidbody.velocity = Vector3.zero;
 	}
 
+	/// <summary>A loose box with a body, not part of a car: a collider on the root and one on a child named Side.</summary>
+	static void Crate(Vector3 at, string tag)
+	{
+		GameObject crate = new GameObject("Crate");
+		crate.tag = tag;
+		crate.AddComponent<Rigidbody>();
+		crate.AddComponent<Collider>();
+		GameObject side = new GameObject("Side");
+		side.transform.parent = crate.transform;
+		side.AddComponent<Collider>();
+		crate.transform.position = at;
+	}
+
 	static Drawn Label(string start)
 	{
 		return Host.Drawn.FirstOrDefault(d => d.Kind == "Label" && d.Text.StartsWith(start));
@@ -51,9 +64,9 @@ public class RaceTests
 	{
 		Race();
 		GameObject[] pieces = Host.SceneObjects().Where(o => o.tag == "Teren").ToArray();
-		Assert.Equal(52, pieces.Length);
+		Assert.Equal(51, pieces.Length);
 		Assert.Equal("Piesa_START(Clone)", pieces[0].name);
-		Assert.Equal("Piesa_END(Clone)", pieces[51].name);
+		Assert.Equal("Piesa_END(Clone)", pieces[50].name);
 		Assert.Equal(2, pieces.Count(p => p.name == "Piesa_1(Clone)"));
 		Assert.DoesNotContain(pieces, p => p.name == "Piesa_2(Clone)" || p.name == "Piesa_6(Clone)");
 		for (int i = 1; i < pieces.Length; i++)
@@ -201,6 +214,9 @@ public class RaceTests
 	public void Job15_TheHudShowsDistanceAndLevelsPayBonusesAndTheBestIsSaved()
 	{
 		Race();
+		AudioSource[] sfx = GameObject.Find("SFX").GetComponents<AudioSource>();
+		Assert.False(sfx[0].loop);
+		Assert.True(sfx[1].loop);
 		Host.Frames(10);
 		Assert.NotNull(Label("0 m/150m (Best: 0)"));
 		float start = car.GetComponent<HUD_car>().Pozitie_start;
@@ -361,6 +377,13 @@ public class RaceTests
 		Play.Press("Grafica/Hud/lvl_comp/get_all_worlds");
 		Assert.Equal("Meniu", Application.loadedLevelName);
 		Assert.Equal(2, Meniu_all.meniulevel);
+
+		// A root object tagged Car finishes too.
+		Race();
+		Crate(new Vector3(1900, car.transform.position.y, 0), "Car");
+		Host.Frames(2);
+		Assert.True(HUD_car.complete);
+		Assert.False(Play.Logged("exception"));
 	}
 
 	[Fact]
@@ -372,6 +395,14 @@ public class RaceTests
 		Assert.True(DataStatic.end_game);
 		Assert.False(((Level)((Scene)Staticinfo.scenes[0]).levels[1]).locked);
 		Assert.True(Play.Logged("WIN"));
+
+		// Something that is not a car unlocks nothing.
+		Race();
+		Crate(car.transform.position + new Vector3(0, 40, 0), "Untagged");
+		Object.Instantiate(Resources.Load("Prefabs/Finish"), car.transform.position + new Vector3(0, 40, 0), Quaternion.identity);
+		Host.Frames(2);
+		Assert.True(((Level)((Scene)Staticinfo.scenes[0]).levels[1]).locked);
+		Assert.False(Play.Logged("exception"));
 
 		Race();
 		Meniu_all.levelSelected = 9;
