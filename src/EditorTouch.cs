@@ -194,7 +194,7 @@ public class EditorTouch : MonoBehaviour {
 	void OnGUI(){
 		if (!editPoints){
 			if (GUI.Button(new Rect(screemw,screenh,2*screemw,2*screenh),undo,string.Empty)) {
-			if (poz > 0){
+			if (poz > 0 && !done){
 			Pozitie[poz-1] = Vector3.zero;
 			poz--;
 				// poz has already been decremented, so it equals the index of the removed marker.

@@ -135,6 +135,7 @@ public class EditorTests
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Point"));
 		Assert.NotNull(Play.Car());
 		Assert.Empty(Play.Buttons("Grafica/Meniu/Editor/build_and_test"));
+		Play.Press("Grafica/Meniu/Editor/undo"); // the built track keeps its points
 
 		Host.Frames(3100); // the tank runs dry: game over
 		Play.Press("Grafica/Hud/game_over/yes_normal");
