@@ -31,7 +31,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job21_PiecesChainAndSaveAndPlayBuildsTheSameMapWithTheCar()
+	public void PiecesChainAndSaveAndPlayBuildsTheSameMapWithTheCar()
 	{
 		Play.Start("Editor");
 		PressText("3");
@@ -86,7 +86,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Job22_TapsMakeATrackThatBuildsWithTheCarAndTryAgainRebuildsIt()
+	public void TapsMakeATrackThatBuildsWithTheCarAndTryAgainRebuildsIt()
 	{
 		Play.Start("Touch_Editor");
 		// With no points yet, edit points and build and test do nothing.

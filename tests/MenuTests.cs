@@ -14,7 +14,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job1_FirstRunMakesTheDefaultsAndAReloadReadsBackWhatWasSaved()
+	public void FirstRunMakesTheDefaultsAndAReloadReadsBackWhatWasSaved()
 	{
 		Play.Start();
 		Assert.Equal(11, Staticinfo.cars.Count);
@@ -48,7 +48,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job2_TheMenuPathLoadsTheChosenWorldAndPreviousStepsBack()
+	public void TheMenuPathLoadsTheChosenWorldAndPreviousStepsBack()
 	{
 		Play.Start();
 		((Scene)Staticinfo.scenes[1]).locked = false;
@@ -74,7 +74,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job3_UnlockingACarTakesItsCostOrSendsToTheCoinShop()
+	public void UnlockingACarTakesItsCostOrSendsToTheCoinShop()
 	{
 		Play.Start();
 		Meniu_all.coins = 6000;
@@ -101,7 +101,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job4_AnUpgradeCostsItsLevelsPriceAndStopsAtFull()
+	public void AnUpgradeCostsItsLevelsPriceAndStopsAtFull()
 	{
 		Play.Start();
 		Meniu_all.coins = 250;
@@ -123,7 +123,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job5_SettingsMuteTheMusicAndTheSoundAndSaveThem()
+	public void SettingsMuteTheMusicAndTheSoundAndSaveThem()
 	{
 		Play.Start();
 		Play.Press("Grafica/Meniu/Main/Settings");
@@ -151,7 +151,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job6_APurchaseSignsInAndIsRefusedUnlessATestMarkedItPaid()
+	public void APurchaseSignsInAndIsRefusedUnlessATestMarkedItPaid()
 	{
 		Play.Start();
 		Play.Press(Play.MainPlay);
@@ -190,7 +190,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job7_TheMainMenuShowsAnInterstitialUnlessAdsWereRemoved()
+	public void TheMainMenuShowsAnInterstitialUnlessAdsWereRemoved()
 	{
 		Play.Start();
 		Assert.True(Play.Logged("ad: interstitial"));
@@ -202,7 +202,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job8_TheLeaderboardButtonSignsInSubmitsAndShows()
+	public void TheLeaderboardButtonSignsInSubmitsAndShows()
 	{
 		Play.Start();
 		PlayerPrefs.SetFloat("score", 420);
@@ -222,7 +222,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job9_FreeCoinsAreGivenOnceAndOpenTheFanPage()
+	public void FreeCoinsAreGivenOnceAndOpenTheFanPage()
 	{
 		Play.Start();
 		Play.Press("Grafica/Meniu/Main/free_coins");

@@ -28,7 +28,7 @@ public class MultiplayerTests
 	}
 
 	[Fact]
-	public void Job23_ATournamentRacesWithTheOtherPlayersGhostAndTheFinishReturnsToTheMenu()
+	public void ATournamentRacesWithTheOtherPlayersGhostAndTheFinishReturnsToTheMenu()
 	{
 		Play.Start();
 		Play.Press("Grafica/MultiplayerButtons/multiplayer_main");

@@ -40,7 +40,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job10_TheSelectedCarSpawnsAtTheStartOrAtAChosenCheckpoint()
+	public void TheSelectedCarSpawnsAtTheStartOrAtAChosenCheckpoint()
 	{
 		Race();
 		Assert.Equal("PoliceCAR", car.name);
@@ -60,7 +60,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job11_TheTrackChainsStartPiecesAndEndAtEachPointA()
+	public void TheTrackChainsStartPiecesAndEndAtEachPointA()
 	{
 		Race();
 		GameObject[] pieces = Host.SceneObjects().Where(o => o.tag == "Teren").ToArray();
@@ -74,7 +74,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job12_ThrottleDrivesTheCarAndTheCameraAndWheelsFollow()
+	public void ThrottleDrivesTheCarAndTheCameraAndWheelsFollow()
 	{
 		Race();
 		Host.Frames(30);
@@ -160,7 +160,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job13_FuelBurnsRefillsAtAPickupAndAnEmptyTankEndsTheGame()
+	public void FuelBurnsRefillsAtAPickupAndAnEmptyTankEndsTheGame()
 	{
 		Race();
 		Host.Frames(60);
@@ -191,7 +191,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job14_CoinsArePlacedAheadUpToTheLevelsWorthAndCollected()
+	public void CoinsArePlacedAheadUpToTheLevelsWorthAndCollected()
 	{
 		Race();
 		Host.Frames(120);
@@ -211,7 +211,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job15_TheHudShowsDistanceAndLevelsPayBonusesAndTheBestIsSaved()
+	public void TheHudShowsDistanceAndLevelsPayBonusesAndTheBestIsSaved()
 	{
 		Race();
 		AudioSource[] sfx = GameObject.Find("SFX").GetComponents<AudioSource>();
@@ -250,7 +250,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job16_PauseStopsTimeAndItsButtonsResumeRestartOrLeave()
+	public void PauseStopsTimeAndItsButtonsResumeRestartOrLeave()
 	{
 		Race();
 		Host.Log.Clear();
@@ -288,7 +288,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job17_AHeadHitCrashesAndTheGameOverScreenFollows()
+	public void AHeadHitCrashesAndTheGameOverScreenFollows()
 	{
 		Race();
 		Host.Log.Clear();
@@ -335,7 +335,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job18_TheThirdCrashAsksForARating()
+	public void TheThirdCrashAsksForARating()
 	{
 		Race();
 		Staticinfo.nrKills = 2;
@@ -355,7 +355,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job19_TheFinishShowsTheCompleteScreenAndOffersTheNextWorld()
+	public void TheFinishShowsTheCompleteScreenAndOffersTheNextWorld()
 	{
 		Race();
 		Meniu_all.coins = 40000;
@@ -413,7 +413,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job20_CheckpointsAreStoredPerWorldAndReadBackOnTheNextMenuLoad()
+	public void CheckpointsAreStoredPerWorldAndReadBackOnTheNextMenuLoad()
 	{
 		Play.Start();
 		Staticinfo.setCheckpoint("Mountain", 100, 2);
@@ -433,7 +433,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job24_LightsFollowTheSettingAndTheButtonTogglesTheLamp()
+	public void LightsFollowTheSettingAndTheButtonTogglesTheLamp()
 	{
 		Race();
 		Assert.False(GameObject.Find("Directional light") != null);
@@ -451,7 +451,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job25_VolumesLoadWithDefaultsAndSetTheListener()
+	public void VolumesLoadWithDefaultsAndSetTheListener()
 	{
 		Play.Start();
 		Assert.Equal(0.7f, AudioListener.volume);
@@ -465,7 +465,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job26_BoomPlaysACrashAndADriverClipThenGoes()
+	public void BoomPlaysACrashAndADriverClipThenGoes()
 	{
 		Play.Start();
 		GameObject boom = new GameObject("Boom");
@@ -482,7 +482,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job27_SafeHoldsTheFallAndBackwardSpeedAtFifteenWhileInTheAir()
+	public void SafeHoldsTheFallAndBackwardSpeedAtFifteenWhileInTheAir()
 	{
 		Race();
 		script.enabled = false;
