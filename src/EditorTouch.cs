@@ -340,20 +340,20 @@ mesh.vertices = vertices;
 			if (Random15()){
 				Quaternion rotation = new Quaternion(0,0,0,1);
 				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
-				Instantiate((GameObject)Resources.Load("Prefabs/Coin_-1"),bounds,rotation);
+				Instantiate(Resources.Load("Prefabs/Coin_-1"),bounds,rotation);
 			}
 else {
 	if (Random5()){
 					Quaternion rotation = new Quaternion(0,0,0,1);
 				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
-				GameObject fuel = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/Fuel"),bounds,rotation);
+				GameObject fuel = (GameObject)Instantiate(Resources.Load("Prefabs/Fuel"),bounds,rotation);
 				fuel.transform.Rotate(new Vector3(0,0,1),180);
 				}}}
 			else {
 				if (!once){
 				Quaternion rotation = new Quaternion(0,0,0,1);
 				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
-				Instantiate((GameObject)Resources.Load("Prefabs/Finish"),bounds,rotation);
+				Instantiate(Resources.Load("Prefabs/Finish"),bounds,rotation);
 				once  = true;}
 			}
 		}
@@ -370,7 +370,7 @@ for (int x = 0; x < mesh.triangles.Length; x++){
 		theObj.GetComponent<MeshCollider>().sharedMesh = mesh;
 
 
-		theObj.GetComponent<MeshRenderer>().renderer.material = Ground;
+		theObj.GetComponent<MeshRenderer>().material = Ground;
 		print(Pozitie[0] + " " + Pozitie[poz-1]);
 		Instantiate(Start_End,Pozitie[0]-  new Vector3(0f,0f,0f),Quaternion.identity);
 		Instantiate(Start_End,Pozitie[poz-1],Quaternion.identity);

@@ -86,7 +86,7 @@ float [] SizeObj = new float[23];
 			for (int j=0;j<5;j++){
 				string	theText="Empty";
 				// A slot whose stored text has 5 characters or fewer shows as empty.
-				if (Maps[j+i*5].ToString().Length>5) theText = "Map " + (j+i*5);
+				if (Maps[j+i*5].Length>5) theText = "Map " + (j+i*5);
 				if (GUI.Button(new Rect(0.5f*screenW + i*3.5f*screenW,0.5f*screenH + j*3*screenH,3*screenW,screenH*2.5f),theText)){
 				SaveMap(j+i*5);
 			}

@@ -115,7 +115,7 @@ public class HUD_car : MonoBehaviour
 
     float rot = -100f;
     
-    String LevelUp = String.Empty;
+    string LevelUp = string.Empty;
 
     bool mustShowLeaderboards;
 
@@ -158,16 +158,16 @@ public class HUD_car : MonoBehaviour
 
         print("HUD RESTART");
 
-        Meniu_all.sound = System.Boolean.Parse(PlayerPrefs.GetString("sound","false"));
+        Meniu_all.sound = bool.Parse(PlayerPrefs.GetString("sound","false"));
         mmSfx = new GameObject();
-        mmSfx.gameObject.name = "SFX";
+        mmSfx.name = "SFX";
         mmSfx.AddComponent("AudioSource");
         mmSfx.audio.mute = Meniu_all.sound;
         mmSfx.audio.playOnAwake = false;
         mmSfx.AddComponent("AudioScript");
         
         
-        Meniu_all.music = System.Boolean.Parse(PlayerPrefs.GetString("music","false"));
+        Meniu_all.music = bool.Parse(PlayerPrefs.GetString("music","false"));
         ambience = mmSfx.AddComponent("AudioSource") as AudioSource;
         ambience.mute = Meniu_all.music;
         ambience.clip = (AudioClip)Resources.Load("Sounds/Ambience - " + Application.loadedLevelName);
@@ -176,7 +176,7 @@ public class HUD_car : MonoBehaviour
 
         GameObject InGameSound = new GameObject();
         InGameSound.name = "In Game Sound";
-        InGameSound.gameObject.AddComponent("AudioSource");
+        InGameSound.AddComponent("AudioSource");
         InGameSound.audio.clip = (AudioClip)Resources.Load("Sounds/In Game Theme");
         InGameSound.audio.loop = true;
         InGameSound.audio.volume = 0.2F;
@@ -540,7 +540,7 @@ private void GetAdsStatus()
         else if (lvlcurent > 8)
             CarScript.coinsPerLevel = 900;
         audios.PlayLevelComplete();
-        CarScript.coinsPerLevel += (int)Meniu_all.sceneSelected * 50;
+        CarScript.coinsPerLevel += Meniu_all.sceneSelected * 50;
 
         CarScript.level = lvlcurent;
         CarScript.startCoroutine = false;

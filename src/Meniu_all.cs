@@ -662,7 +662,7 @@ public class Meniu_all : MonoBehaviour
 	}
 	void Unlock(string id)
 	{
-		MonoBehaviour.print("IDIDIDIDID:   "+id);
+		print("IDIDIDIDID:   "+id);
 		if (id == "Hill_Climb_Cars")
 		{
 			Staticinfo.unlockAllCars();
@@ -977,11 +977,11 @@ public class Meniu_all : MonoBehaviour
 			GUI.DrawTexture(new Rect(screenw*4,3*screenh,8*screenw,6*screenh),selectedCarTex);
 			if (description.Length>50)
 			{
-				GUI.Label(new Rect(screenw*1.7f,8.5f*screenh,Screen.width-3.9f*screenw,2*screenh),description.ToString(),descriptionStyle);
+				GUI.Label(new Rect(screenw*1.7f,8.5f*screenh,Screen.width-3.9f*screenw,2*screenh),description,descriptionStyle);
 			}
 			else
 			{
-				GUI.Label(new Rect(screenw*1.8f,8.5f*screenh,Screen.width-3.6f*screenw,2*screenh),description.ToString(),descriptionStyle);
+				GUI.Label(new Rect(screenw*1.8f,8.5f*screenh,Screen.width-3.6f*screenw,2*screenh),description,descriptionStyle);
 			}
 			GUI.Label(new Rect(screenw*1.8f,9.2f*screenh,Screen.width-3.6f*screenw,2*screenh),"Unlock cost: "+price.ToString("#,##0.##")+" Coins",descriptionStyle);
 			if (price>coins)
@@ -1344,7 +1344,7 @@ public class Meniu_all : MonoBehaviour
 			Car car = (Car)Staticinfo.cars[i];
 			float size = 1f;
 			
-			size=(float)1.5 - Mathf.Abs(8*screenw*(i+1)+posxMenu-posx/2*(i+1)-(8*screenw-posx/2))/(5.5f*screenw);
+			size=1.5f - Mathf.Abs(8*screenw*(i+1)+posxMenu-posx/2*(i+1)-(8*screenw-posx/2))/(5.5f*screenw);
 			if (size<0.5f)
 			{
 				size=0.5f;
@@ -1415,7 +1415,7 @@ public class Meniu_all : MonoBehaviour
 					}
 				}
 			}}}}
-			MonoBehaviour.print("CAR CLICKED2");
+			print("CAR CLICKED2");
                                                                             
             }
 			if (car.locked)
@@ -1468,7 +1468,7 @@ public class Meniu_all : MonoBehaviour
 			Scene scene = (Scene)Staticinfo.scenes[i];
 			float size = 1.0f;
 			
-			size=(float)1.5 - Mathf.Abs(8*screenw*(i+1)+posxMenu-posx/2*(i+1)-(8*screenw-posx/2))/(5.5f*screenw);
+			size=1.5f - Mathf.Abs(8*screenw*(i+1)+posxMenu-posx/2*(i+1)-(8*screenw-posx/2))/(5.5f*screenw);
 			if (size<0.5f)
 			{
 				size=0.5f;
@@ -1545,7 +1545,7 @@ public class Meniu_all : MonoBehaviour
 				}}}}
 			}
 			
-			MonoBehaviour.print("Maps Clicked");
+			print("Maps Clicked");
 			
 			}
 			if (scene.locked)
@@ -1598,7 +1598,7 @@ public class Meniu_all : MonoBehaviour
 		for(int i = 0;i<(scenes[sceneSelected] as Scene).levels.Count;i++)
 		{
 			float size = 1.0f;
-			size=(float)1.5 - Mathf.Abs(8*screenw*(i+1)+posxMenu-posx/2*(i+1)-(8*screenw-posx/2))/(5.5f*screenw);
+			size=1.5f - Mathf.Abs(8*screenw*(i+1)+posxMenu-posx/2*(i+1)-(8*screenw-posx/2))/(5.5f*screenw);
 			if (size<0.5f)
 			{
 				size=0.5f;
@@ -1637,7 +1637,7 @@ public class Meniu_all : MonoBehaviour
 			{
 				price = "Full";
 			}
-			GUI.Label(new Rect(screenw*2,(1.5f*i+1)*screenh+2*screenh,3*screenw,1.5f*screenh),upg.name.ToString(),labelStyle);
+			GUI.Label(new Rect(screenw*2,(1.5f*i+1)*screenh+2*screenh,3*screenw,1.5f*screenh),upg.name,labelStyle);
 			showbars((car.upgrades[i] as Upgrade).level,screenw*3.7f,(1.5f*i+1)*screenh+2*screenh);
 			GUI.Label(new Rect(screenw*14.6f,(1.5f*i+1)*screenh+2*screenh,3*screenw,1.5f*screenh),price,labelStyle);
 			MENIU_btn.normal.background=upg.button;
@@ -1721,7 +1721,7 @@ public class Meniu_all : MonoBehaviour
 			for (int i=0; i<5; i++)
 			{
 				string MapTest="Empty";
-				if (Maps[i+j*5].ToString().Length>5)
+				if (Maps[i+j*5].Length>5)
 				{
 					MapTest="Map "+(i+j*5);
 				}
@@ -2141,7 +2141,7 @@ public class Meniu_all : MonoBehaviour
 		if (GUI.Button(new Rect(2*screenw,6*screenh,2*screenw,2*screenh),"Yes"))
 		{
 			mmSfx.audio.PlayOneShot(tap);
-			MonoBehaviour.print("yes");
+			print("yes");
 			if (coins<C.cost)
 			{
 				querycoins = true;
@@ -2161,7 +2161,7 @@ public class Meniu_all : MonoBehaviour
 		if (GUI.Button(new Rect(4*screenw,6*screenh,2*screenw,2*screenh),"No"))
 		{
 			mmSfx.audio.PlayOneShot(tap);
-			MonoBehaviour.print("no");
+			print("no");
 			queryCar = false;
 			carToQuery = null;
 			carToQueryIndex = -1;

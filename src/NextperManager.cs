@@ -241,9 +241,9 @@ public class NextperManager : MonoBehaviour
 	
 	void instantiateGhost(int index, string id)
 	{
-		GameObject carGhost = (GameObject)Resources.Load ("Prefabs/Ghosts/"+ghostCarsNames[index]) as GameObject;
+		GameObject carGhost = Resources.Load ("Prefabs/Ghosts/"+ghostCarsNames[index]) as GameObject;
 		GameObject instanceGhost = (GameObject)Instantiate (carGhost, new Vector3(-50,0,0), Quaternion.identity);
-		GhostCar script = instanceGhost.GetComponent<GhostCar>() as GhostCar;
+		GhostCar script = instanceGhost.GetComponent<GhostCar>();
 		script.ghostID = id;
 		ghosts.Add (script);
 		Debug.Log("NP_ ### ghostCar: "+instanceGhost.transform.name + " ID: " + id);

@@ -32,7 +32,7 @@ public class ShowMultiplayerMessages : MonoBehaviour
 		
 		messageStyle.normal.background = aux;
 		messageStyle.normal.textColor = Color.white;
-		messageStyle.font =(Font) fnt;
+		messageStyle.font = fnt;
 		messageStyle.fontSize 	 = (int)(26*sizeY);
 		messageStyle.fontStyle = FontStyle.Bold;
 		messageStyle.alignment = TextAnchor.MiddleCenter;
