@@ -729,7 +729,7 @@ public class CarScript : MonoBehaviour {
 	public void ShowMessage(string textinfo){
 		print ("flip????/");
 		Object prefabe = Resources.Load("Prefabs/floatingText");
-		GameObject floatingText = Instantiate(prefabe, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		GameObject floatingText = Instantiate(prefabe, Vector3.zero, Quaternion.identity) as GameObject;
 		floatingText.SendMessage("Display", textinfo);
 	}
 	

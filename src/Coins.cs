@@ -34,7 +34,7 @@ public class Coins : MonoBehaviour {
         string pathTexture = "Grafica/Coins/coin_" + valoare.ToString();
         Transform Plane = transform.FindChild("Plane");
         Plane.renderer.material.mainTexture = (Texture2D)Resources.Load(pathTexture);
-        Plane.Rotate(new Vector3(0f, 1f, 0f), 180f);
+        Plane.Rotate(Vector3.up, 180f);
     }
 
     private int GetValue() {

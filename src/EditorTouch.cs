@@ -338,20 +338,20 @@ mesh.vertices = vertices;
 			// A coin has a 15% chance. Fuel is tried only when no coin is placed: 0.85 * 0.05 =
 			// 4.25% per span.
 			if (Random15()){
-				Quaternion rotation = new Quaternion(0,0,0,1);
+				Quaternion rotation = Quaternion.identity;
 				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
 				Instantiate(Resources.Load("Prefabs/Coin_-1"),bounds,rotation);
 			}
 else {
 	if (Random5()){
-					Quaternion rotation = new Quaternion(0,0,0,1);
+					Quaternion rotation = Quaternion.identity;
 				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
 				GameObject fuel = (GameObject)Instantiate(Resources.Load("Prefabs/Fuel"),bounds,rotation);
-				fuel.transform.Rotate(new Vector3(0,0,1),180);
+				fuel.transform.Rotate(Vector3.forward,180);
 				}}}
 			else {
 				if (!once){
-				Quaternion rotation = new Quaternion(0,0,0,1);
+				Quaternion rotation = Quaternion.identity;
 				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
 				Instantiate(Resources.Load("Prefabs/Finish"),bounds,rotation);
 				once  = true;}
@@ -372,7 +372,7 @@ for (int x = 0; x < mesh.triangles.Length; x++){
 
 		theObj.GetComponent<MeshRenderer>().material = Ground;
 		print(Pozitie[0] + " " + Pozitie[poz-1]);
-		Instantiate(Start_End,Pozitie[0]-  new Vector3(0f,0f,0f),Quaternion.identity);
+		Instantiate(Start_End,Pozitie[0],Quaternion.identity);
 		Instantiate(Start_End,Pozitie[poz-1],Quaternion.identity);
 }
 	

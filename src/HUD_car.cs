@@ -137,8 +137,8 @@ public class HUD_car : MonoBehaviour
         DataStatic.end_game = false;
         end_game = false;
 
-        descriptionStyle.normal.textColor = new Color(1, 1, 1); // text color
-        needMoreMoneyStyle.normal.textColor = new Color(1, 1, 1); // text color
+        descriptionStyle.normal.textColor = Color.white; // text color
+        needMoreMoneyStyle.normal.textColor = Color.white; // text color
 
         coinsStyle.font = Resources.Load("Grafica/Hud/Fonturi/Barthowheel_Regular") as Font;
         coinsStyle.normal.textColor = Color.yellow;
@@ -1135,7 +1135,7 @@ private void GetAdsStatus()
     {
         UnityEngine.Object obj = Resources.Load("Prefabs/floatingText");
         GameObject instanceMessage;
-        instanceMessage = Instantiate(obj, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        instanceMessage = Instantiate(obj, Vector3.zero, Quaternion.identity) as GameObject;
         instanceMessage.SendMessage("Display", textinfo);
     }
 

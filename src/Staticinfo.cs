@@ -283,7 +283,7 @@ public class Staticinfo
 	    }
         else
         {
-            return new Vector2(0,0);
+            return Vector2.zero;
         }
     }
     

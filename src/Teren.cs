@@ -60,7 +60,7 @@ public class Teren : MonoBehaviour {
 		SizeObj [20] = 41.09f;
 		SizeObj [21] = 40.89f;
 		SizeObj [22] = 40.86f;
-		Pozitie_Curenta=new Vector2 (0, 0);
+		Pozitie_Curenta=Vector2.zero;
 		Piese_teren=new GameObject[piese+1];
 		if(!Network.isClient && !Network.isServer)
 		{
