@@ -43,8 +43,7 @@ public class Coins : MonoBehaviour {
             string[] wordsArray = name.Split('_');
             // The name needs an integer after the first underscore, such as "Coin_50", or this
             // throws.
-            int intPart = int.Parse(wordsArray[1]);
-            return intPart;
+            return int.Parse(wordsArray[1]);
         }
         return valoare;
     }

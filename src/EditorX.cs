@@ -126,8 +126,7 @@ float [] SizeObj = new float[23];
 		// The start piece in slot 0 is never undone.
 		if (pozitie_curenta >1){
 		pozitie_curenta--;
-		GameObject xAsd = Piese_teren[pozitie_curenta];
-		Destroy(xAsd);
+		Destroy(Piese_teren[pozitie_curenta]);
 		Piese_teren[pozitie_curenta] = null;
 		Piese_prefab[pozitie_curenta] = -1;
 		LastA = Piese_teren[pozitie_curenta-1].transform.FindChild("Point_A").gameObject;}

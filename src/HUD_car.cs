@@ -878,12 +878,8 @@ private void GetAdsStatus()
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), Meniu_all.background_75);
         GUI.DrawTexture(new Rect(screenw * 1.8f, 1f * screenh, Screen.width - 3.6f * screenw, Screen.height - 3f * screenh), Meniu_all.cadru_simplu);
 
-        int exect = Meniu_all.sceneSelected;
-        int coins = 0;
-        Scene _scn = null;
-
-        _scn = Staticinfo.getScene(exect);
-        coins = _scn.cost;
+        Scene _scn = Staticinfo.getScene(Meniu_all.sceneSelected);
+        int coins = _scn.cost;
 
         GUI.DrawTexture(new Rect(screenw * 4f, 3.5f * screenh, 8f * screenw, 6f * screenh), Meniu_all.selectedCarTex);
 
@@ -1134,8 +1130,7 @@ private void GetAdsStatus()
     void ShowMessage(string textinfo)
     {
         UnityEngine.Object obj = Resources.Load("Prefabs/floatingText");
-        GameObject instanceMessage;
-        instanceMessage = Instantiate(obj, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject instanceMessage = Instantiate(obj, Vector3.zero, Quaternion.identity) as GameObject;
         instanceMessage.SendMessage("Display", textinfo);
     }
 
@@ -1147,14 +1142,12 @@ private void GetAdsStatus()
 
     void setmaxdist(int dist)
     {
-        string pp = Application.loadedLevelName + "max" + CarScript.numeMasina;
-        PlayerPrefs.SetInt(pp, dist);
+        PlayerPrefs.SetInt(Application.loadedLevelName + "max" + CarScript.numeMasina, dist);
     }
 
     int readmaxdist()
     {
-        string pp = Application.loadedLevelName + "max" + CarScript.numeMasina;
-        return PlayerPrefs.GetInt(pp, 0);
+        return PlayerPrefs.GetInt(Application.loadedLevelName + "max" + CarScript.numeMasina, 0);
     }
 
     int getmaxlevel()

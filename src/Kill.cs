@@ -82,9 +82,6 @@ public class Kill : MonoBehaviour {
 		CarScript.fuel = 100;
 				HUD_car.end_game = true;
 		Dead = false;
-		JointLimits HJ = new JointLimits();
-		HJ.min = -15;
-		HJ.max = 15;
 		// Pozitie_max goes back to the start value before the car is killed.
 		Car.GetComponent<HUD_car>().Pozitie_max = Car.GetComponent<HUD_car>().Pozitie_start;
 		CarScript.restarted = true;
@@ -105,9 +102,6 @@ public class Kill : MonoBehaviour {
 		{
 			CarScript.fuel = 100;
 			Dead = false;
-			JointLimits HJ = new JointLimits();
-			HJ.min = -15;
-			HJ.max = 15;
 			CarScript.restarted = true;
 		cardead = false;
 	}

@@ -1873,8 +1873,7 @@ public class Meniu_all : MonoBehaviour
 					string[] tempUpStr = tempUpgs[j].Split ('&');
 					
 					
-					Upgrade temporal = new Upgrade(int.Parse(tempUpStr[0]), int.Parse(tempUpStr[1]));
-					upgrades.Add(temporal);
+					upgrades.Add(new Upgrade(int.Parse(tempUpStr[0]), int.Parse(tempUpStr[1])));
 					
 					
 				}
@@ -1901,10 +1900,7 @@ public class Meniu_all : MonoBehaviour
 				for (int j=0; j<tempLevs.Length; j++)
 				{
 					string[] tempLevStr = tempLevs[j].Split ('&');
-					Level temporal = new Level(int.Parse(tempLevStr[0]), bool.Parse(tempLevStr[1]), int.Parse(tempLevStr[2]));
-					
-					
-					levels.Add(temporal);
+					levels.Add(new Level(int.Parse(tempLevStr[0]), bool.Parse(tempLevStr[1]), int.Parse(tempLevStr[2])));
 				}
 				
 				if (bool.Parse(tempScenes[1]))
@@ -1950,10 +1946,7 @@ public class Meniu_all : MonoBehaviour
 			ArrayList upgrades = new ArrayList();
 				for (int j=0; j<5; j++)
 				{
-					Upgrade upg = new Upgrade(j,1);
-					
-					
-					upgrades.Add(upg);
+					upgrades.Add(new Upgrade(j,1));
 				}
 				Car upG = null;
 				if (i==0)

@@ -176,9 +176,6 @@ public class Teren : MonoBehaviour {
 		
 		Piese_teren[piese].transform.position=new Vector3(LastA.transform.position.x,LastA.transform.position.y,LastA.transform.position.z);
 		
-		Quaternion auxQ = new Quaternion (0, 0.7f, 0, 0.7f);
-		Vector3 auxV = new Vector3 (-10.1f, 29.1f, 2f);
-		
 	}
 	
 	void BuildLevel_2()
@@ -210,9 +207,6 @@ public class Teren : MonoBehaviour {
 		
 		
 		Piese_teren[piese].transform.position=new Vector3(LastA.transform.position.x,LastA.transform.position.y,LastA.transform.position.z);
-		
-		Quaternion auxQ = new Quaternion (0, 0.7f, 0, 0.7f);
-		Vector3 auxV = new Vector3 (0f, 29.1f, 2f);
 	}
 	
 	
