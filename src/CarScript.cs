@@ -76,7 +76,7 @@ public class CarScript : MonoBehaviour {
 
 	private float puengine = 14, pu4wd = 14, pususpension = 14, putires = 14, pustability = 14;
 
-	private Car zaCar;
+	private Car carUsed;
 
 	public static int level;
 	public static string numeMasina = string.Empty;
@@ -99,7 +99,7 @@ public class CarScript : MonoBehaviour {
 		Application.targetFrameRate = 60;
 
 		score = 0;
-		zaCar = Staticinfo.getCar (Meniu_all.carSelected);
+		carUsed = Staticinfo.getCar (Meniu_all.carSelected);
 		setPowerUps ();
 
 		minX = transform.position.x - 60;
@@ -539,7 +539,7 @@ public class CarScript : MonoBehaviour {
 	
 
 	void setPowerUps(){
-		foreach (Upgrade upgrade in zaCar.upgrades) {
+		foreach (Upgrade upgrade in carUsed.upgrades) {
 			if(upgrade.name == "Engine")
 			    puengine = upgrade.level;
 			if(upgrade.name == "4WD")
@@ -571,21 +571,21 @@ public class CarScript : MonoBehaviour {
 		
 		// Every wheel's curve is copied from BackLeftWheel's forward friction, so all four wheels
 		// end up with that wheel's settings and only extremumSlip set from the upgrades.
-		WheelFrictionCurve FrontLeftWheelFriction = BackLeftWheel.forwardFriction;
-		FrontLeftWheelFriction.extremumSlip = putires;
-		BackLeftWheel.forwardFriction = FrontLeftWheelFriction;
-		
-		WheelFrictionCurve FrontRightWheelFriction = BackLeftWheel.forwardFriction;
-		FrontRightWheelFriction.extremumSlip = putires;
-		BackRightWheel.forwardFriction = FrontRightWheelFriction;
-		
 		WheelFrictionCurve BackLeftWheelFriction = BackLeftWheel.forwardFriction;
 		BackLeftWheelFriction.extremumSlip = putires;
-		FrontLeftWheel.forwardFriction = BackLeftWheelFriction;
+		BackLeftWheel.forwardFriction = BackLeftWheelFriction;
 		
 		WheelFrictionCurve BackRightWheelFriction = BackLeftWheel.forwardFriction;
 		BackRightWheelFriction.extremumSlip = putires;
-		FrontRightWheel.forwardFriction = BackRightWheelFriction;
+		BackRightWheel.forwardFriction = BackRightWheelFriction;
+		
+		WheelFrictionCurve FrontLeftWheelFriction = BackLeftWheel.forwardFriction;
+		FrontLeftWheelFriction.extremumSlip = putires;
+		FrontLeftWheel.forwardFriction = FrontLeftWheelFriction;
+		
+		WheelFrictionCurve FrontRightWheelFriction = BackLeftWheel.forwardFriction;
+		FrontRightWheelFriction.extremumSlip = putires;
+		FrontRightWheel.forwardFriction = FrontRightWheelFriction;
 	}
 	float pitchVal = 1f;
 	private float rot;	//speedometr

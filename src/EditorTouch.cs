@@ -75,7 +75,7 @@ public class EditorTouch : MonoBehaviour {
 			done = !done;
 			Cub.active = false;
 			GetComponent<LineRenderer>().enabled = false;
-			Instantiate(MasinaPolice,rot,quat);
+			Instantiate(MasinaPolice,pozitiecar,quat);
 			 Instantiate(GameCam);
 			Cam.active  = false;
 			Line.StopDrawing3DAuto();
@@ -208,7 +208,7 @@ public class EditorTouch : MonoBehaviour {
 			done = !done;
 			Cub.active = false;
 			GetComponent<LineRenderer>().enabled = false;
-			Instantiate(MasinaPolice,rot,quat);
+			Instantiate(MasinaPolice,pozitiecar,quat);
 			Instantiate(GameCam);
 			Cam.active  = false;
 			Line.StopDrawing3DAuto();
@@ -260,10 +260,10 @@ public class EditorTouch : MonoBehaviour {
 		}
 
 	/// <summary>
-	/// The car spawns with rot and quat. quat is about a 90-degree yaw.
+	/// The car spawns at pozitiecar with quat. quat is about a 90-degree yaw.
 	/// </summary>
 	Quaternion quat = new Quaternion(0,0.7f,0,0.7f);
-	Vector3 rot = new Vector3(0.6f,20.1f,2f);
+	Vector3 pozitiecar = new Vector3(0.6f,20.1f,2f);
 	bool Random5(){
 		int a;
 		a = Random.Range(0,100);
@@ -339,21 +339,21 @@ mesh.vertices = vertices;
 			// 4.25% per span.
 			if (Random15()){
 				Quaternion rotation = Quaternion.identity;
-				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
-				Instantiate(Resources.Load("Prefabs/Coin_-1"),bounds,rotation);
+				Vector3 position = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
+				Instantiate(Resources.Load("Prefabs/Coin_-1"),position,rotation);
 			}
 else {
 	if (Random5()){
 					Quaternion rotation = Quaternion.identity;
-				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
-				GameObject fuel = (GameObject)Instantiate(Resources.Load("Prefabs/Fuel"),bounds,rotation);
+				Vector3 position = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
+				GameObject fuel = (GameObject)Instantiate(Resources.Load("Prefabs/Fuel"),position,rotation);
 				fuel.transform.Rotate(Vector3.forward,180);
 				}}}
 			else {
 				if (!once){
 				Quaternion rotation = Quaternion.identity;
-				Vector3 bounds = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
-				Instantiate(Resources.Load("Prefabs/Finish"),bounds,rotation);
+				Vector3 position = new Vector3(Pozitie[i].x,Pozitie[i].y+1,Pozitie[i].z+16);
+				Instantiate(Resources.Load("Prefabs/Finish"),position,rotation);
 				once  = true;}
 			}
 		}

@@ -37,10 +37,10 @@ public class Kill : MonoBehaviour {
 			Staticinfo.nrKills++;
 			 // Every fatal contact raises nrKills, which later gates the rating prompt.
 			 HUD_car.audios.PlayCrash();
-		JointLimits Pozitie = new JointLimits();
-		print(Pozitie);
-		Pozitie.min = -50;
-		Pozitie.max = 50;
+		JointLimits limits = new JointLimits();
+		print(limits);
+		limits.min = -50;
+		limits.max = 50;
 			reallydie = true;
 			if(PlayerPrefs.GetString("gameMode")=="multi")
 				{

@@ -401,7 +401,7 @@ public class Meniu_all : MonoBehaviour
 	
 	void billingSupportedEvent()
 	{
-		string[] hackSkus = {
+		string[] skuArray = {
 			"hill_racing_free_all_cars",
 			"hill_racing_free_all_worlds",
 			"hill_racing_free_coin117",
@@ -411,10 +411,10 @@ public class Meniu_all : MonoBehaviour
 			"hill_racing_free_coin57",
 			"hill_racing_free_checkpoint"
 			,"hill_racing_free_no_ads"};
-		GoogleIAB.queryInventory( hackSkus );
+		GoogleIAB.queryInventory( skuArray );
 		
 		
-		Debug.Log("Query inventory success  "+hackSkus.Length);
+		Debug.Log("Query inventory success  "+skuArray.Length);
 	}
 
 	void queryInventorySucceededEvent( List<GooglePurchase> purchases, List<GoogleSkuInfo> skus )
@@ -1908,9 +1908,9 @@ public class Meniu_all : MonoBehaviour
 					scenesLocked++;
 				}
 				
-				Scene upgScenes = new Scene(int.Parse(tempScenes[0]), bool.Parse(tempScenes[1]), levels);
+				Scene scene = new Scene(int.Parse(tempScenes[0]), bool.Parse(tempScenes[1]), levels);
 				
-				Meniu_all.scenes.Add(upgScenes);
+				Meniu_all.scenes.Add(scene);
 			}
 			#region Last Car/Scene
 			bool unlockAllCarsBuy = false;
@@ -1948,17 +1948,17 @@ public class Meniu_all : MonoBehaviour
 				{
 					upgrades.Add(new Upgrade(j,1));
 				}
-				Car upG = null;
+				Car car = null;
 				if (i==0)
 				{
-					upG = new Car(i,false,upgrades);
+					car = new Car(i,false,upgrades);
 				}
 				else
 				{
-					upG = new Car(i,true,upgrades);
+					car = new Car(i,true,upgrades);
 				}
 				
-				Meniu_all.cars.Add(upG);
+				Meniu_all.cars.Add(car);
 			
 			
 			}
@@ -1987,17 +1987,17 @@ public class Meniu_all : MonoBehaviour
 					
 				Levels.Add(lev);
 			}
-				Scene scenes;
+				Scene scene;
 				if (i==0)
 				{
-					scenes=new Scene(i,false,Levels);
+					scene=new Scene(i,false,Levels);
 				}
 				else
 				{
-					scenes=new Scene(i,true,Levels);
+					scene=new Scene(i,true,Levels);
 				}
 				
-				Meniu_all.scenes.Add(scenes);
+				Meniu_all.scenes.Add(scene);
 			}
 			
 			#region Car+Scenes Last element(All Worlds/Cars)

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 public class NextperManager : MonoBehaviour
 {
-	public static NextperTournamnets[] tournamentsID;
+	public static NextperTournament[] tournamentsID;
 	public static bool isDashboardActive = false;
 	private string auxAction;
 	private Vector3 auxCarPos, auxCarRot,auxFrontRot, auxMiddleRot, auxBackRot;
@@ -54,15 +54,15 @@ public class NextperManager : MonoBehaviour
 
 	public static void initTournaments ()
 	{
-		tournamentsID = new NextperTournamnets[7];
+		tournamentsID = new NextperTournament[7];
 			
-		tournamentsID [0] = new NextperTournamnets ("Mountain", "YOUR_TOURNAMENT_ID_MOUNTAIN");
-		tournamentsID [1] = new NextperTournamnets ("City", "YOUR_TOURNAMENT_ID_CITY");
-		tournamentsID [2] = new NextperTournamnets ("Snow", "YOUR_TOURNAMENT_ID_SNOW");
-		tournamentsID [3] = new NextperTournamnets ("Desert", "YOUR_TOURNAMENT_ID_DESERT");
-		tournamentsID [4] = new NextperTournamnets ("Moon", "YOUR_TOURNAMENT_ID_MOON");
-		tournamentsID [5] = new NextperTournamnets ("Forest", "YOUR_TOURNAMENT_ID_FOREST");
-		tournamentsID [6] = new NextperTournamnets ("Mars", "YOUR_TOURNAMENT_ID_MARS");
+		tournamentsID [0] = new NextperTournament ("Mountain", "YOUR_TOURNAMENT_ID_MOUNTAIN");
+		tournamentsID [1] = new NextperTournament ("City", "YOUR_TOURNAMENT_ID_CITY");
+		tournamentsID [2] = new NextperTournament ("Snow", "YOUR_TOURNAMENT_ID_SNOW");
+		tournamentsID [3] = new NextperTournament ("Desert", "YOUR_TOURNAMENT_ID_DESERT");
+		tournamentsID [4] = new NextperTournament ("Moon", "YOUR_TOURNAMENT_ID_MOON");
+		tournamentsID [5] = new NextperTournament ("Forest", "YOUR_TOURNAMENT_ID_FOREST");
+		tournamentsID [6] = new NextperTournament ("Mars", "YOUR_TOURNAMENT_ID_MARS");
 
 		for (int i = 0; i < tournamentsID.Length; i++) {
 			print ("NP_ T[" + i + "]= " + tournamentsID [i].tournamentName + " " + tournamentsID [i].tournamentID);
@@ -111,7 +111,7 @@ public class NextperManager : MonoBehaviour
 
 		if (Application.loadedLevelName == "Meniu") {
 			print("NP_ Start Multiplayer game from DidTournamentStartWithdetails functions");
-			foreach (NextperTournamnets nt in tournamentsID) {
+			foreach (NextperTournament nt in tournamentsID) {
 				if (nt.tournamentID == startInfo.TournamentUUID) {
 					Application.LoadLevel (nt.tournamentName);
 				}
@@ -138,10 +138,10 @@ public class NextperManager : MonoBehaviour
 			auxMiddleRot = deserializer.DeserializeVector3();
 			auxBackRot = deserializer.DeserializeVector3();
 			
-			foreach(GhostCar nasu in ghosts)
+			foreach(GhostCar ghost in ghosts)
 			{
-				if(nasu.ghostID == Mess.PlayerID)
-					nasu.changeState(auxCarPos,auxCarRot,auxHasMiddleWheel, auxFrontPos,auxMiddlePos,auxBackPos, auxFrontRot,auxMiddleRot, auxBackRot, localTimer);
+				if(ghost.ghostID == Mess.PlayerID)
+					ghost.changeState(auxCarPos,auxCarRot,auxHasMiddleWheel, auxFrontPos,auxMiddlePos,auxBackPos, auxFrontRot,auxMiddleRot, auxBackRot, localTimer);
 			}
 				break;
 			default:
@@ -164,13 +164,13 @@ public class NextperManager : MonoBehaviour
 		switch (auxAction) {
 			case "ready":
 			
-			bool gasit=true;
-			foreach (GhostCar nasu in ghosts)
+			bool isNew=true;
+			foreach (GhostCar ghost in ghosts)
 			{	
-				if (nasu.ghostID == Mess.PlayerID)
-					gasit = false;
+				if (ghost.ghostID == Mess.PlayerID)
+					isNew = false;
 			}
-			if (gasit)
+			if (isNew)
 			{
 				int carIndex = deserializer.DeserializeInt();
 				if (carIndex < 0 || carIndex >= ghostCarsNames.Length)
@@ -319,15 +319,15 @@ public class NextperManager : MonoBehaviour
 		localTimer += Time.deltaTime;
 	}
 }
-public class NextperTournamnets
+public class NextperTournament
 {
 	public string tournamentID,tournamentName;
 	
-	public NextperTournamnets ()
+	public NextperTournament ()
 	{
 		
 	}
-	public NextperTournamnets (string name, string id)
+	public NextperTournament (string name, string id)
 	{
 		this.tournamentID = id;
 		this.tournamentName = name;
