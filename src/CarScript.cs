@@ -739,7 +739,7 @@ public class CarScript : MonoBehaviour {
 		// Random.Range with integers excludes the upper bound, so the index is 0-13, matching the
 		// 14 prefabs. Values 50, 100 and 200 appear more than once, which makes them more likely
 		// to be picked.
-		randomX = Random.Range(0, 14);
+		randomX = Random.Range(0, coinsPrefabs.Length);
 		
 		// Coins keep spawning every 0.1 s, stepping ahead from the last hit point, until the total
 		// coin value placed reaches coinsPerLevel (500 plus 50 per scene). After that setFuel and

@@ -627,13 +627,13 @@ private void GetAdsStatus()
             if (ShowLevelUp)
             {
                 GUI.color = Color.green;
-                GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3f, screenh * 4), LevelUp + "", distanceStyle);
+                GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3f, screenh * 4), LevelUp, distanceStyle);
             }
 
             if (lvlshow&&!ShowLevelUp)
             {
                 GUI.color = Color.green;
-                GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3f, screenh * 4), "Level "+lvlcurent+"", distanceStyle);
+                GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3f, screenh * 4), "Level "+lvlcurent, distanceStyle);
             }
         }
         if (pause_game)
