@@ -292,7 +292,7 @@ public class Staticinfo
     	if(checkpoints.Contains(world))
     	{
     		if(((ArrayList)(checkpoints[world])).Count==0)return null;
-	        if(checkpoints.Contains(world))return ((ArrayList)(checkpoints[world]));
+	        return ((ArrayList)(checkpoints[world]));
 	    }
         return null;
     }

@@ -216,7 +216,7 @@ public class Teren : MonoBehaviour {
 		string a="Lumea1#"+Piese_teren.Length;
 		for(int i=0;i<Piese_teren.Length;i++)
 		{
-			a=a+"#"+GetNumber(Piese_teren[i].gameObject.transform.name);
+			a=a+"#"+GetNumber(Piese_teren[i].transform.name);
 		}
 		PlayerPrefs.SetString("RandomGen",a);
 	}
